@@ -59,7 +59,7 @@ namespace ShellArchive
 
                 // Strips the file name to leave the folder with its trailing separator, e.g.
                 // "C:\a\x.txt" gives "C:\a\".
-                bst = bst.Replace(fileName, "");
+                bst = bst.Remove(bst.Length - fileName.Length);
 
 
                 relpath = bst + directoryName;
