@@ -101,6 +101,7 @@ namespace ShellArchive
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message, "Can't move file");
+                    return;
                 }
 
 
