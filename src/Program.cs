@@ -24,14 +24,14 @@ namespace ShellArchive
             //paths for file to be backuped
             string backup = null;
 
-            string d = null;
-            string e = null;
-            string fileNameSource = null;
-            string bst = null;
+            string fileNameWithoutExtension = null;
+            string extension = null;
+            string archiveFileName = null;
+            string sourceDirectory = null;
             DateTime dateTime = new DateTime();
             string fileName = null;
 
-            string relpath = "";
+            string archiveDirectory = "";
 
             //read options if present
             directoryName = getValueFromOptions("directoryName", directoryName);
@@ -52,26 +52,26 @@ namespace ShellArchive
             {
                 // path and filename prepare
                 path = Environment.GetCommandLineArgs()[1];
-                bst = path;
-                fileName = Path.GetFileName(bst);
-                d = Path.GetFileNameWithoutExtension(bst);
-                e = Path.GetExtension(fileName);
+                sourceDirectory = path;
+                fileName = Path.GetFileName(sourceDirectory);
+                fileNameWithoutExtension = Path.GetFileNameWithoutExtension(sourceDirectory);
+                extension = Path.GetExtension(fileName);
 
                 // Strips the file name to leave the folder with its trailing separator, e.g.
                 // "C:\a\x.txt" gives "C:\a\".
-                bst = bst.Remove(bst.Length - fileName.Length);
+                sourceDirectory = sourceDirectory.Remove(sourceDirectory.Length - fileName.Length);
 
 
-                relpath = bst + directoryName;
+                archiveDirectory = sourceDirectory + directoryName;
 
 
                 dateTime = File.GetLastWriteTime(path);
 
                 string modifiedDate = dateTime.ToString(dateFormat);
 
-                fileNameSource = prefix + modifiedDate + suffix + fileName;
+                archiveFileName = prefix + modifiedDate + suffix + fileName;
 
-                backup = relpath + @"\" + fileNameSource;
+                backup = archiveDirectory + @"\" + archiveFileName;
 
 
 
@@ -80,8 +80,8 @@ namespace ShellArchive
                 int i = 2;
                 while (File.Exists(backup))
                 {
-                    fileNameSource = prefix + modifiedDate + suffix + d + " (" + i.ToString() + ")" + e;
-                    backup = relpath + @"\" + fileNameSource;
+                    archiveFileName = prefix + modifiedDate + suffix + fileNameWithoutExtension + " (" + i.ToString() + ")" + extension;
+                    backup = archiveDirectory + @"\" + archiveFileName;
                     i++;
                 }
 
@@ -89,9 +89,9 @@ namespace ShellArchive
                 // file backup copy
                 try
                 {
-                    if (!Directory.Exists(relpath))
+                    if (!Directory.Exists(archiveDirectory))
                     {
-                        Directory.CreateDirectory(relpath);
+                        Directory.CreateDirectory(archiveDirectory);
                     }
                     // Overwrite is off, so a file appearing after the numbering loop makes the
                     // copy fail into the catch.
@@ -108,10 +108,10 @@ namespace ShellArchive
             }
 
             //show information
-            if (String.IsNullOrEmpty(bst))
+            if (String.IsNullOrEmpty(sourceDirectory))
                 MessageBox.Show("After installing the application, Right click on a folder an select 'ARCHIVE Selected Files'");
             else
-                InformationWindow.ShowMessageBox(fileName + " \r\narchived as \r\n" + fileNameSource);
+                InformationWindow.ShowMessageBox(fileName + " \r\narchived as \r\n" + archiveFileName);
 
         }
 
